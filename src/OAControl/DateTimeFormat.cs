@@ -238,7 +238,7 @@ namespace OAControl
                             break;
                         case 'N':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, C);
                                 if (Count > 2)
                                     Count = 2;
                                 AppendNumber(m_dateTime.Minute, Count);

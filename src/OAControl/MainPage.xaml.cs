@@ -19,6 +19,7 @@ namespace OAControl
 
         void memorandum_OnDateTimeChanged(DateTime datetime)
         {
+            BindHoliday();
         }
 
         private void BindHoliday()
