@@ -145,7 +145,7 @@ namespace OAControl
                         case 'C':
                             {
                                 Count = GetCount(ref Format, LowerC);
-                                AppendString(m_dateTime.ToLocalTime().ToString());
+                                AppendString(m_dateTime.ToString());
                             }
                             break;
                         case '/':
@@ -155,7 +155,7 @@ namespace OAControl
                                 if (C == '/')
                                     pat = "-";
                                 else
-                                    pat = "-";
+                                    pat = ":";
                                 AppendChars(pat, 1);
                             }
                             break;

@@ -18,8 +18,8 @@ public class DateTimeFormatTests
     }
 
     [Theory]
-    [InlineData("hh:mm", "15-07")]
-    [InlineData("hh:nn:ss", "15-07-09")]
+    [InlineData("hh:mm", "15:07")]
+    [InlineData("hh:nn:ss", "15:07:09")]
     public void ReadsMinutesAfterHours(string format, string expected)
     {
         Assert.Equal(expected, Format(format, Afternoon));
@@ -43,6 +43,8 @@ public class DateTimeFormatTests
     [Fact]
     public void FallsBackToTheFullDateForAnEmptyFormat()
     {
-        Assert.Equal(Afternoon.ToLocalTime().ToString(), Format("", Afternoon));
+        Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+        TimeZoneInfo.ClearCachedData();
+        Assert.Equal(Afternoon.ToString(), Format("", Afternoon));
     }
 }
