@@ -71,14 +71,14 @@ namespace OAControl
                     C = Format[0];
                     Format = Format.Substring(1);
                     int Count;
-                    char LowerC = Char.ToUpper(C);
-                    if (Char.IsLetter(LowerC))
+                    char UpperC = Char.ToUpper(C);
+                    if (Char.IsLetter(UpperC))
                     {
-                        if (LowerC == 'M' && PrefixC == 'H')
-                            LowerC = 'N';
-                        PrefixC = LowerC;
+                        if (UpperC == 'M' && PrefixC == 'H')
+                            UpperC = 'N';
+                        PrefixC = UpperC;
                     }
-                    switch (LowerC)
+                    switch (UpperC)
                     {
                         case '\'':
                         case '\"':
@@ -144,7 +144,7 @@ namespace OAControl
                             break;
                         case 'C':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 AppendString(m_dateTime.ToString());
                             }
                             break;
@@ -161,7 +161,7 @@ namespace OAControl
                             break;
                         case 'D':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 switch (Count)
                                 {
                                     case 1:
@@ -193,10 +193,10 @@ namespace OAControl
                             break;
                         case 'H':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 bool IsStringFormat = false;
                                 string CheckAmPMFormatString = Format;
-                                bool IsPeen = true;
+                                bool KeepScanning = true;
                                 while (CheckAmPMFormatString != "")
                                 {
                                     C = CheckAmPMFormatString[0];
@@ -204,23 +204,23 @@ namespace OAControl
                                     {
                                         case 'a':
                                         case 'A':
-                                            if (!IsStringFormat && ((CheckAmPMFormatString.Length >= 5 && CheckAmPMFormatString.Substring(0, 5).ToUpper() == "AM/PM") || (CheckAmPMFormatString.Length >= 4 && CheckAmPMFormatString.Substring(0, 4).ToUpper() == "AMPM".ToUpper()) || (CheckAmPMFormatString.Length >= 3 && CheckAmPMFormatString.Substring(0, 3).ToUpper() == "A/P")))
+                                            if (!IsStringFormat && ((CheckAmPMFormatString.Length >= 5 && CheckAmPMFormatString.Substring(0, 5).ToUpper() == "AM/PM") || (CheckAmPMFormatString.Length >= 4 && CheckAmPMFormatString.Substring(0, 4).ToUpper() == "AMPM") || (CheckAmPMFormatString.Length >= 3 && CheckAmPMFormatString.Substring(0, 3).ToUpper() == "A/P")))
                                             {
                                                 amPm = true;
                                             }
-                                            IsPeen = false;
+                                            KeepScanning = false;
                                             break;
                                         case 'h':
                                         case 'H':
-                                            IsPeen = false;
+                                            KeepScanning = false;
                                             break;
                                         case '\'':
                                         case '\"':
                                             IsStringFormat = !IsStringFormat;
-                                            IsPeen = false;
+                                            KeepScanning = false;
                                             break;
                                     }
-                                    if (IsPeen)
+                                    if (KeepScanning)
                                         CheckAmPMFormatString = CheckAmPMFormatString.Substring(1);
                                     else break;
                                 }
@@ -246,7 +246,7 @@ namespace OAControl
                             break;
                         case 'M':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 int Month = m_dateTime.Month;
                                 if (Count == 1 || Count == 2)
                                     AppendNumber(Month, Count);
@@ -258,7 +258,7 @@ namespace OAControl
                             break;
                         case 'S':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 if (Count > 2)
                                     Count = 2;
                                 AppendNumber(m_dateTime.Second, Count);
@@ -266,7 +266,7 @@ namespace OAControl
                             break;
                         case 'Y':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 int Year = m_dateTime.Year;
                                 if (Count <= 2)
                                     AppendNumber(Year % 100, 2);
@@ -276,7 +276,7 @@ namespace OAControl
                             break;
                         case 'T':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 if (Count == 1)
                                     AppendString(m_dateTime.ToShortTimeString());
                                 else
@@ -285,18 +285,18 @@ namespace OAControl
                             break;
                         case 'E':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 AppendString(ConvertYearString(Count));
                             }
                             break;
                         case 'G':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                             }
                             break;
                         case 'Z':
                             {
-                                Count = GetCount(ref Format, LowerC);
+                                Count = GetCount(ref Format, UpperC);
                                 if (Count > 3)
                                     Count = 3;
                                 AppendNumber(m_dateTime.Millisecond, Count);
