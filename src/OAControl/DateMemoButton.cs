@@ -125,7 +125,7 @@ namespace OAControl
             }
         }
 
-        private int state = 0;
+        private int state = HighlightStates.Normal;
         /// <summary>
         /// 获取或设置按钮状态(1 状态按钮 0 按钮)
         /// </summary>
@@ -133,16 +133,16 @@ namespace OAControl
         {
             set
             {
-                if (value == 1)
+                if (value == HighlightStates.High1)
                 {
-                    state = 1;
+                    state = HighlightStates.High1;
                     SetColorAnimation("MouseLeave", stateColor.Count == 0 ? backColor : stateColor);
                     VisualStateManager.GoToState(this, "MouseEnter", true);
                     VisualStateManager.GoToState(this, "MouseLeave", true);
                 }
                 else
                 {
-                    state = 0;
+                    state = HighlightStates.Normal;
                     SetColorAnimation("MouseLeave", backColor);
                     VisualStateManager.GoToState(this, "MouseEnter", true);
                     VisualStateManager.GoToState(this, "MouseLeave", true);
@@ -269,7 +269,7 @@ namespace OAControl
         protected override void OnMouseEnter(System.Windows.Input.MouseEventArgs e)
         {
             base.OnMouseEnter(e);
-            if (this.State != 1 || stateColor.Count<4)
+            if (this.State != HighlightStates.High1 || stateColor.Count<4)
                 VisualStateManager.GoToState(this, "MouseEnter", true);
         }
 
@@ -283,7 +283,7 @@ namespace OAControl
         protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
-            if (this.State != 1 || stateColor.Count < 4) 
+            if (this.State != HighlightStates.High1 || stateColor.Count < 4) 
                 VisualStateManager.GoToState(this, "MouseEnter", true);
         }
 
@@ -299,7 +299,7 @@ namespace OAControl
             {
                 timer.Start();
                 this.Focus();
-                if (this.State != 1 || stateColor.Count < 4) 
+                if (this.State != HighlightStates.High1 || stateColor.Count < 4) 
                     VisualStateManager.GoToState(this, "MouseDown", true);
             }
         }
